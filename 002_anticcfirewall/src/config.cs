@@ -13,7 +13,7 @@ namespace anticcfirewall
 
         public DataSet ConfigDataSet = new DataSet("Config");
 
-        public Config(string ConfigFilePath)
+        public Config()
         {
             #region 构架数据结构
             //包含的行构架
@@ -33,6 +33,24 @@ namespace anticcfirewall
             //添加构架行
             ConfigDataSet.Tables.AddRange(ConfigDataTableSet);
             #endregion
+            //释放资源
+            for (int i = 0; i < ConfigDataTableSet.Length; i++)
+            {
+                ConfigDataTableSet[i].Dispose();
+            }
+            for (int i = 0; i < ConfigColumnsSet.Length; i++)
+            {
+                ConfigColumnsSet[i].Dispose();
+            }
+        }
+
+        public Config(string ConfigFilePath) : this()
+        {
+            ReadConfigFile(ConfigFilePath);
+        }
+
+        public void ReadConfigFile(string ConfigFilePath)
+        {
             //读取配置数据XML文档
             try
             {
@@ -54,15 +72,6 @@ namespace anticcfirewall
             {
                 ConfigDataSet.Dispose();
                 ConfigDataSet = null;
-            }
-            //释放资源
-            for (int i = 0; i < ConfigDataTableSet.Length; i++)
-            {
-                ConfigDataTableSet[i].Dispose();
-            }
-            for (int i = 0; i < ConfigColumnsSet.Length; i++)
-            {
-                ConfigColumnsSet[i].Dispose();
             }
         }
 
