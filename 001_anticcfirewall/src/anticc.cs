@@ -1730,31 +1730,123 @@ namespace anticcfirewall
 		//分析日志－－开始分析
 		private void button_分析网站日志_开始分析_Click(object sender, System.EventArgs e)
 		{
-		
+			if(comboBox_分析日志_日志列表.SelectedIndex==-1)
+			{
+				MessageBox.Show("请先选择要分析的日志！","提示",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				return;
+			}
+
+			// W3C 扩展格式：#Fields: 行给出各列的顺序，其余以 # 开头的行跳过
+			string[] logLines=ReadTextFile(comboBox_分析日志_日志列表.SelectedItem.ToString()).Replace("\r\n","\n").Split(new char[]{'\n'});
+			int date=-1,time=-1,clientIP=-1,uriStem=-1;
+			//每个IP和页面：本轮第一次访问的时间和本轮的访问次数
+			System.Collections.Hashtable firstTime=new System.Collections.Hashtable();
+			System.Collections.Hashtable refresh=new System.Collections.Hashtable();
+			listBox_分析网站日志_恶意IP列表.Items.Clear();
+			for(int i=0;i<logLines.Length;i++)
+			{
+				string[] fields=logLines[i].Trim().Split(new char[]{' '});
+				if(fields[0]=="#Fields:")
+				{
+					date=Array.IndexOf(fields,"date")-1;
+					time=Array.IndexOf(fields,"time")-1;
+					clientIP=Array.IndexOf(fields,"c-ip")-1;
+					uriStem=Array.IndexOf(fields,"cs-uri-stem")-1;
+					continue;
+				}
+				if(logLines[i].StartsWith("#") || Math.Min(Math.Min(date,time),Math.Min(clientIP,uriStem))<0 || fields.Length<=Math.Max(Math.Max(date,time),Math.Max(clientIP,uriStem)))
+				{
+					continue;
+				}
+
+				//和筛选器相同的页面类型检查
+				string page=fields[uriStem];
+				int lastPoint=page.IndexOf('.',page.LastIndexOf('/')+1);
+				if(lastPoint==-1 || (AntiCCPostfix+"|").IndexOf(page.Substring(lastPoint).ToLower()+"|")==-1)
+				{
+					continue;
+				}
+
+				//允许每隔 AntiCCSecond 毫秒刷新 AntiCCRefresh 次
+				DateTime visitTime=DateTime.Parse(fields[date]+" "+fields[time]);
+				string key=fields[clientIP]+"|"+page;
+				if(firstTime.ContainsKey(key) && (visitTime-(DateTime)firstTime[key]).TotalMilliseconds<AntiCCSecond)
+				{
+					refresh[key]=(int)refresh[key]+1;
+				}
+				else
+				{
+					firstTime[key]=visitTime;
+					refresh[key]=1;
+				}
+				if((int)refresh[key]>AntiCCRefresh && !listBox_分析网站日志_恶意IP列表.Items.Contains(fields[clientIP]))
+				{
+					listBox_分析网站日志_恶意IP列表.Items.Add(fields[clientIP]);
+				}
+			}
 		}
 
 		//分析日志－－新建IPSec策略
 		private void button_分析网站日志_IPSEC_Click(object sender, System.EventArgs e)
 		{
+			if(listBox_分析网站日志_恶意IP列表.Items.Count==0)
+			{
+				return;
+			}
 
+			//策略、阻止的筛选器操作、每个恶意IP到本机的筛选器、连接它们的规则，最后指派策略
+			System.Collections.ArrayList commands=new System.Collections.ArrayList();
+			commands.Add("ipsec static add policy name=GodAntiCC");
+			commands.Add("ipsec static add filteraction name=GodAntiCCBlock action=block");
+			for(int i=0;i<listBox_分析网站日志_恶意IP列表.Items.Count;i++)
+			{
+				commands.Add("ipsec static add filter filterlist=GodAntiCCList srcaddr="+listBox_分析网站日志_恶意IP列表.Items[i].ToString()+" dstaddr=me");
+			}
+			commands.Add("ipsec static add rule name=GodAntiCCRule policy=GodAntiCC filterlist=GodAntiCCList filteraction=GodAntiCCBlock");
+			commands.Add("ipsec static set policy name=GodAntiCC assign=y");
+
+			try
+			{
+				for(int i=0;i<commands.Count;i++)
+				{
+					System.Diagnostics.ProcessStartInfo pinfo=new System.Diagnostics.ProcessStartInfo("netsh",commands[i].ToString());
+					pinfo.WindowStyle=ProcessWindowStyle.Hidden;
+					System.Diagnostics.Process.Start(pinfo).WaitForExit();
+				}
+				MessageBox.Show("已添加到IP安全策略GodAntiCC！","成功",MessageBoxButtons.OK ,MessageBoxIcon.Information);
+			}
+			catch
+			{
+				MessageBox.Show("新建IPSEC策略失败,请手动添加！","失败",MessageBoxButtons.OK ,MessageBoxIcon.Information);
+			}
 		}
 
 		//分析日志－－删除选中IP
 		private void button_分析网站日志_删除选中IP_Click(object sender, System.EventArgs e)
 		{
-		
+			if(listBox_分析网站日志_恶意IP列表.SelectedIndex!=-1)
+			{
+				listBox_分析网站日志_恶意IP列表.Items.RemoveAt(listBox_分析网站日志_恶意IP列表.SelectedIndex);
+			}
 		}
 
 		//分析日志－－清空IP列表
 		private void button_分析网站日志_清空IP列表_Click(object sender, System.EventArgs e)
 		{
-
+			listBox_分析网站日志_恶意IP列表.Items.Clear();
 		}
 
 		//分析日志－－保存到禁止IP
 		private void button_分析网站日志_保存到禁止IP_Click(object sender, System.EventArgs e)
 		{
-
+			for(int i=0;i<listBox_分析网站日志_恶意IP列表.Items.Count;i++)
+			{
+				if(!listBox_IP黑名单_禁止IP.Items.Contains(listBox_分析网站日志_恶意IP列表.Items[i]))
+				{
+					listBox_IP黑名单_禁止IP.Items.Add(listBox_分析网站日志_恶意IP列表.Items[i]);
+				}
+			}
+			WriteConfigSelf();
 		}
 
 
