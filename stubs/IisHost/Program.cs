@@ -19,9 +19,13 @@ namespace IisHost
 			_DataProcessing filter=null;
 			DirectoryEntry filters=new DirectoryEntry("IIS://localhost/W3SVC/Filters");
 			string loadOrder=","+Convert.ToString(filters.Properties["FilterLoadOrder"].Value).Replace(" ","")+",";
-			if(loadOrder.IndexOf(",anticc,")!=-1)
+			foreach(DirectoryEntry child in filters.Children)
 			{
-				string filterPath=filters.Children.Find("anticc","IIsFilter").Properties["FilterPath"].Value.ToString();
+				if(loadOrder.IndexOf(",anticc,")==-1 || child.Name!="anticc" || child.SchemaClassName!="IIsFilter")
+				{
+					continue;
+				}
+				string filterPath=child.Properties["FilterPath"].Value.ToString();
 				filter=new DataProcessing();
 				if(!filter.Initialize(filterPath))
 				{
