@@ -71,8 +71,8 @@ namespace System.DirectoryServices
 			Parent=parent;
 		}
 
-		//找不到时和 ADSI 一样抛出异常
-		internal static XmlElement FindKey(XmlElement parent,string name,string schemaClassName)
+		//键名不分大小写；找不到时返回 null
+		private static XmlElement Lookup(XmlElement parent,string name,string schemaClassName)
 		{
 			foreach(XmlElement key in parent.SelectNodes("Key"))
 			{
@@ -81,7 +81,18 @@ namespace System.DirectoryServices
 					return key;
 				}
 			}
-			throw new COMException("系统找不到指定的路径: "+name,unchecked((int)0x80070003));
+			return null;
+		}
+
+		//找不到时和 ADSI 一样抛出异常
+		internal static XmlElement FindKey(XmlElement parent,string name,string schemaClassName)
+		{
+			XmlElement key=Lookup(parent,name,schemaClassName);
+			if(key==null)
+			{
+				throw new COMException("系统找不到指定的路径: "+name,unchecked((int)0x80070003));
+			}
+			return key;
 		}
 
 		public DirectoryEntry Find(string name,string schemaClassName)
@@ -92,7 +103,7 @@ namespace System.DirectoryServices
 		//新键在 CommitChanges 时写入文件
 		public DirectoryEntry Add(string name,string schemaClassName)
 		{
-			if(Parent.Key.SelectSingleNode("Key[@Name='"+name+"']")!=null)
+			if(Lookup(Parent.Key,name,null)!=null)
 			{
 				throw new COMException("当文件已存在时，无法创建该文件: "+name,unchecked((int)0x800700B7));
 			}
