@@ -122,6 +122,24 @@ namespace anticcfirewall.Tests
 		}
 
 		[Fact]
+		public void RestartIisRunsIisreset()
+		{
+			form = Window.Open(Window.LogHeader);
+			Assert.Equal(new[] { "成功" }, Window.Click(form, "button_重启IIS服务"));
+		}
+
+		[Fact]
+		public void RegInfoOpensRegFormUnregistered()
+		{
+			form = Window.Open(Window.LogHeader);
+			Window.Click(form, "button_注册信息");
+			Form reg = Application.OpenForms.Cast<Form>().Single(open => open.Text == "注册信息");
+			string state = Window.Get<Label>(reg, "label_注册信息_注册状态").Text;
+			reg.Close();
+			Assert.Equal("本软件未注册。", state);
+		}
+
+		[Fact]
 		public void ConfigOfAMissingFileIsNull()
 		{
 			Assert.Null(new Config(Window.Data("missing.xml")).ConfigDataSet);
