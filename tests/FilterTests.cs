@@ -121,6 +121,18 @@ namespace anticcfirewall.Tests
 			Assert.True(headOff);
 		}
 
+		//再次启动时读入的当天日志，网站行仍在 AllSite 之下
+		[Fact]
+		public void DayLogKeepsSiteRowsUnderAllSite()
+		{
+			string log = Data("LogFiles/AntiCCLog/" + DateTime.Today.ToString("yyyyMMdd") + ".xml");
+			Directory.CreateDirectory(Path.GetDirectoryName(log));
+			File.WriteAllText(log, "<Request><AllURL /><AllSite><Site Number=\"1\"><Degree>2</Degree></Site></AllSite></Request>");
+			Assert.True(Initialize());
+			Blocked("index.asp", "10.0.0.9");
+			Assert.Contains("<AllSite><Site Number=\"1\">", File.ReadAllText(log));
+		}
+
 		[Fact]
 		public void EmptyArgumentLetsTheRequestThrough()
 		{

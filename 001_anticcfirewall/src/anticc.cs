@@ -1141,10 +1141,10 @@ namespace anticcfirewall
 					MessageBox.Show("程序只在Windows 2003中测试通过！\r\n如有异常请联系技术QQ 12345678","提示",MessageBoxButtons.OK ,MessageBoxIcon.Information);	
 				}
 
-				// This path is hard-coded, so a system drive other than C: fails this check.
+				// The .NET 2.0 folder is looked for under the system root, whatever its drive.
 				// Unlike the OS check, a failure here ends startup, even in /INSTALL mode after
 				// setup has already run.
-				if(!System.IO.Directory.Exists("C:\\WINDOWS\\Microsoft.NET\\Framework\\v2.0.50727"))
+				if(!System.IO.Directory.Exists(Environment.GetEnvironmentVariable("SystemRoot")+"\\Microsoft.NET\\Framework\\v2.0.50727"))
 				{
 					MessageBox.Show("程序只在Windows 2003+.Net 2.0中测试通过！\r\n如有异常请联系技术QQ 12345678","提示",MessageBoxButtons.OK ,MessageBoxIcon.Information);	
 					return;
@@ -1182,12 +1182,12 @@ namespace anticcfirewall
 			}
 
 			//判断是否已安装和安装目录位置
+			DirectoryEntry parent=new DirectoryEntry("IIS://localhost/W3SVC/Filters");
 			try
 			{
 				// The filter counts as installed only when an IIsFilter named "anticc" exists
 				// under W3SVC/Filters. Any failure, including the lookup not finding it or a
 				// missing FilterPath, falls back to "not installed".
-				DirectoryEntry parent=new DirectoryEntry("IIS://localhost/W3SVC/Filters");
 				DirectoryEntry child=parent.Children.Find("anticc","IIsFilter") ;
 				// FilterPath holds the directory of the registered filter DLL, not the DLL path
 				// itself.
@@ -1199,6 +1199,7 @@ namespace anticcfirewall
 			}
 			catch
 			{
+				parent.Close();
 				anticc.FilterPath=Application.StartupPath;
 				anticc.IsInstall=false;
 			}
@@ -1229,7 +1230,7 @@ namespace anticcfirewall
 				return;
 			}
 
-			System.Text.RegularExpressions.Regex allowIP=new System.Text.RegularExpressions.Regex(@"(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])");
+			System.Text.RegularExpressions.Regex allowIP=new System.Text.RegularExpressions.Regex(@"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$");
 			
 			if(!allowIP.IsMatch(textBox_IP黑名单_禁止IP.Text))
 			{
@@ -1268,9 +1269,9 @@ namespace anticcfirewall
 				return;
 			}
 
-			// Same unanchored dotted-quad test as the blocked list. It matches if a quad appears
-			// anywhere in the text.
-			System.Text.RegularExpressions.Regex allowIP=new System.Text.RegularExpressions.Regex(@"(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])");
+			// Same anchored dotted-quad test as the blocked list. The whole text must be the
+			// address.
+			System.Text.RegularExpressions.Regex allowIP=new System.Text.RegularExpressions.Regex(@"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$");
 			
 			if(!allowIP.IsMatch(textBox_IP黑名单_允许IP.Text))
 			{
@@ -1310,9 +1311,8 @@ namespace anticcfirewall
 				return;
 			}
 
-			// This is also unanchored. Any run of two or more dot-separated labels inside the text
-			// satisfies it.
-			System.Text.RegularExpressions.Regex regDomain=new System.Text.RegularExpressions.Regex(@"[a-zA-Z0-9][-a-zA-Z0-9]{0,62}(\.[a-zA-Z0-9][-a-zA-Z0-9]{0,62})+\.?");
+			// This is also anchored. The whole text must be two or more dot-separated labels.
+			System.Text.RegularExpressions.Regex regDomain=new System.Text.RegularExpressions.Regex(@"^[a-zA-Z0-9][-a-zA-Z0-9]{0,62}(\.[a-zA-Z0-9][-a-zA-Z0-9]{0,62})+\.?$");
 			
 			if(!regDomain.IsMatch(textBox_IP黑名单_自由域名.Text))
 			{
@@ -1761,8 +1761,8 @@ namespace anticcfirewall
 
 				//和筛选器相同的页面类型检查
 				string page=fields[uriStem];
-				int lastPoint=page.IndexOf('.',page.LastIndexOf('/')+1);
-				if(lastPoint==-1 || (AntiCCPostfix+"|").IndexOf(page.Substring(lastPoint).ToLower()+"|")==-1)
+				int lastPoint=page.LastIndexOf('.');
+				if(lastPoint<=page.LastIndexOf('/') || (AntiCCPostfix+"|").IndexOf(page.Substring(lastPoint).ToLower()+"|")==-1)
 				{
 					continue;
 				}
@@ -1932,14 +1932,14 @@ namespace anticcfirewall
 
 			try
 			{
-				// FileMode.Create truncates the existing data.xml before writing. If writing then
-				// fails, the old file is already gone.
-				System.IO.FileStream fileStream=new System.IO.FileStream(CurrentDirectory+"\\Data\\data.xml",System.IO.FileMode.Create);
-				System.Xml.XmlTextWriter writer=new System.Xml.XmlTextWriter(fileStream,System.Text.Encoding.Default);
+				// The XML is written to memory first, so data.xml is replaced only when WriteXml
+				// has succeeded.
+				System.IO.MemoryStream memoryStream=new System.IO.MemoryStream();
+				System.Xml.XmlTextWriter writer=new System.Xml.XmlTextWriter(memoryStream,System.Text.Encoding.Default);
 				writer.WriteStartDocument();
 				ConfigFile.ConfigDataSet.WriteXml(writer);
 				writer.Flush();
-				fileStream.Close();
+				System.IO.File.WriteAllBytes(CurrentDirectory+"\\Data\\data.xml",memoryStream.ToArray());
 				MessageBox.Show("配置已更新，重启IIS后\r\n新的设置生效！","成功！",MessageBoxButtons.OK,MessageBoxIcon.Information);
 			}
 			catch
@@ -2051,11 +2051,14 @@ namespace anticcfirewall
 			try
 			{
 				// The files are rewritten in order. WriteTextFile catches its own errors and
-				// returns false, which is ignored here, so the success message is shown even when
-				// a write fails.
-				WriteTextFile(CurrentDirectory+"\\Data\\IpAllowList.txt",IpAllowList,false);
-				WriteTextFile(CurrentDirectory+"\\Data\\IpBlackList.txt",IpBlackList,false);
-				WriteTextFile(CurrentDirectory + "\\Data\\FreeDomainList.txt", FreeDomainList, false);
+				// returns false; any false shows the failure message.
+				bool saved=WriteTextFile(CurrentDirectory+"\\Data\\IpAllowList.txt",IpAllowList,false);
+				saved&=WriteTextFile(CurrentDirectory+"\\Data\\IpBlackList.txt",IpBlackList,false);
+				saved&=WriteTextFile(CurrentDirectory + "\\Data\\FreeDomainList.txt", FreeDomainList, false);
+				if(!saved)
+				{
+					throw new System.IO.IOException();
+				}
 
 				MessageBox.Show("已保存当前设置！","保存成功！",MessageBoxButtons.OK,MessageBoxIcon.Information);
 			}
@@ -2145,6 +2148,7 @@ namespace anticcfirewall
 					siteList+=site.Name+"|";
 				}
 			}
+			iis.Close();
 
 			if(siteList!="")
 			{
@@ -2163,12 +2167,13 @@ namespace anticcfirewall
 			{
 				DirectoryEntry de=new DirectoryEntry("IIS://localhost/W3SVC/"+SiteSid);
 				string logDir=de.Properties["LogFileDirectory"].Value.ToString();
+				de.Close();
 				// Logs for a site live in a subfolder named "W3SVC" plus the site key under
-				// LogFileDirectory.
+				// LogFileDirectory, or under IIS's default folder when LogFileDirectory is empty.
 				logDir=logDir+"\\W3SVC"+SiteSid;
-				if(logDir.Length<0)
+				if(logDir=="\\W3SVC"+SiteSid)
 				{
-					logDir="C:\\WINDOWS\\system32\\LogFiles\\W3SVC"+SiteSid;
+					logDir=Environment.GetEnvironmentVariable("SystemRoot")+"\\system32\\LogFiles\\W3SVC"+SiteSid;
 				}
 				// Any failure, such as a missing property or directory, returns null. The caller
 				// treats that the same as "no logs".

@@ -436,12 +436,11 @@ namespace anticcfirewall
                 if (AntiCCPostfix.Length > 0)
                 {
                     bool DoAntiCC = false;
-                    // The search for a dot starts at the last backslash, so dots in folder names
-                    // are ignored. With no backslash, LastIndexOf returns -1 and IndexOf would
-                    // throw, which is caught and the request passes.
-                    int LastPoint = PhysicalPath.IndexOf('.', PhysicalPath.LastIndexOf("\\"));
+                    // The postfix starts at the last dot, which must come after the last
+                    // backslash, so dots in folder names are ignored.
+                    int LastPoint = PhysicalPath.LastIndexOf('.');
                     string ThePostfix = "";
-                    if (LastPoint != -1 )
+                    if (LastPoint > PhysicalPath.LastIndexOf("\\"))
                     {
                         ThePostfix = PhysicalPath.Substring(LastPoint).ToLower() + "|";
                     }

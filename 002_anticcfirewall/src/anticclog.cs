@@ -171,9 +171,9 @@ namespace anticcfirewall
                     AntiCCLogDataSet.Tables[0].Rows[0].Delete();
                     AntiCCLogDataSet.Tables[1].Rows[0].Delete();
                     AntiCCLogDataSet.ReadXml(anticclogfilepath, XmlReadMode.IgnoreSchema);
-                    // This replaces the AllSite key expression with 0, while the Site rows default
-                    // to 1.
-                    AntiCCLogDataSet.Tables[1].Columns[0].Expression = "0";
+                    // The AllSite key stays 1, the Site rows' default, so the rows read from the
+                    // file stay nested under it.
+                    AntiCCLogDataSet.Tables[1].Columns[0].Expression = "1";
                     if (AntiCCLogDataSet.Tables[0].Rows.Count == 0)
                     {
                         AntiCCLogDataSet.Tables[0].Rows.Add(AntiCCLogDataSet.Tables[0].NewRow());
@@ -206,6 +206,15 @@ namespace anticcfirewall
             }
             catch
             {
+                // A damaged file fails ReadXml after the total rows were deleted; put them back.
+                if (AntiCCLogDataSet.Tables[0].Rows.Count == 0)
+                {
+                    AntiCCLogDataSet.Tables[0].Rows.Add(AntiCCLogDataSet.Tables[0].NewRow());
+                }
+                if (AntiCCLogDataSet.Tables[1].Rows.Count == 0)
+                {
+                    AntiCCLogDataSet.Tables[1].Rows.Add(AntiCCLogDataSet.Tables[1].NewRow());
+                }
             }
         }
 
