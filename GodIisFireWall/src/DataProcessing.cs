@@ -353,10 +353,10 @@ namespace anticcfirewall
                     IpAllowList = ReadTextFile(AppPath + "\\Data\\IpAllowList.txt");
                     IpAllowList = IpAllowList.Replace("\r\n", "|");
                     ProcessSign = "检查IP允许列表";
-                    string[] Ipc = IpAllowList.Split('|');
-                    for (int i = 0; i < Ipc.Length; i++)
+                    string[] IpAllowArr = IpAllowList.Split('|');
+                    for (int i = 0; i < IpAllowArr.Length; i++)
                     {
-                        if (REMOTE_ADDR == Ipc[i])
+                        if (REMOTE_ADDR == IpAllowArr[i])
                         {
                             HeadOff = false;
                             return "";
@@ -615,9 +615,9 @@ namespace anticcfirewall
         {
             // File.AppendText creates the file if it is missing. Exceptions reach the caller,
             // which is why every call site wraps this in try.
-            StreamWriter AppandTextFile = File.AppendText(FilePath);
-            AppandTextFile.Write(AppendText);
-            AppandTextFile.Close();
+            StreamWriter TextFile = File.AppendText(FilePath);
+            TextFile.Write(AppendText);
+            TextFile.Close();
         }
     }
 }

@@ -1522,8 +1522,8 @@ namespace anticcfirewall
 		{
 			// The defaults replace the current list. The duplicate message can only appear if this
 			// literal repeats a suffix.
-			string PostfalName=".asp|.asa|.php|.jsp|.aspx";
-			string[] Post=PostfalName.Split(new char[]{'|'});
+			string DefaultPostfix=".asp|.asa|.php|.jsp|.aspx";
+			string[] Post=DefaultPostfix.Split(new char[]{'|'});
 			listBox_防CC攻击_页面类型.Items.Clear();
 			for(int i=0;i<Post.Length;i++)
 			{
@@ -1881,13 +1881,13 @@ namespace anticcfirewall
 
 			if(AntiCCPostfix!=null)
 			{
-				string[] Posfix=AntiCCPostfix.Split(new char[]{'|'});
+				string[] Postfix=AntiCCPostfix.Split(new char[]{'|'});
 				listBox_防CC攻击_页面类型.Items.Clear();
-				for(int i=0;i<Posfix.Length;i++)
+				for(int i=0;i<Postfix.Length;i++)
 				{
-					if(Posfix[i]!="" && !listBox_防CC攻击_页面类型.Items.Contains(Posfix[i]))
+					if(Postfix[i]!="" && !listBox_防CC攻击_页面类型.Items.Contains(Postfix[i]))
 					{
-						listBox_防CC攻击_页面类型.Items.Add(Posfix[i]);
+						listBox_防CC攻击_页面类型.Items.Add(Postfix[i]);
 					}
 				}
 			}
