@@ -472,8 +472,7 @@ namespace anticcfirewall
                         // A client is blacklisted once its stored count reaches AntiCCRefresh. For
                         // example, with AntiCCRefresh 10, a count of 10 is greater than 9 and
                         // triggers the block.
-                        int ReFresh = this.AntiCCRefresh - 1;
-                        if (ClientRefresh > ReFresh)
+                        if (ClientRefresh > AntiCCRefresh - 1)
                         {
                             HeadOff = true;
                             try
@@ -486,8 +485,7 @@ namespace anticcfirewall
                             catch { ;}
                         }
                         //访问发生者IP请求无障碍
-                        DateTime NowTime = DateTime.Now;
-                        TimeSpan MakeCC = NowTime - VisitTime;
+                        TimeSpan MakeCC = DateTime.Now - VisitTime;
                         // Only repeats more than 100 ms apart and less than AntiCCSecond ms apart
                         // raise the count. Anything faster or slower resets the visit time but
                         // keeps the count.

@@ -1534,7 +1534,7 @@ namespace anticcfirewall
 						MessageBox.Show("已存在该扩展名!","提示!",MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
 						return;
 					}
-					listBox_防CC攻击_页面类型.Items.Add(Post[i].ToString());
+					listBox_防CC攻击_页面类型.Items.Add(Post[i]);
 				}
 			}
 		}
@@ -1662,7 +1662,7 @@ namespace anticcfirewall
 			
 			try
 			{
-				System.Diagnostics.Process.Start(CCreportPath.ToString());
+				System.Diagnostics.Process.Start(CCreportPath);
 			}
 			catch
 			{
@@ -1706,7 +1706,7 @@ namespace anticcfirewall
 				return;
 			}
 
-			System.Diagnostics.Process.Start(ReportPath.ToString());
+			System.Diagnostics.Process.Start(ReportPath);
 		}
 
 		//分析日志－－选择一个站点
@@ -2177,8 +2177,7 @@ namespace anticcfirewall
 				}
 				// Any failure, such as a missing property or directory, returns null. The caller
 				// treats that the same as "no logs".
-				string [] FileNameList=Directory.GetFiles(logDir,"*.log");
-				return FileNameList;
+				return Directory.GetFiles(logDir,"*.log");
 			}
 			catch
 			{
