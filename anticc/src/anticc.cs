@@ -1230,9 +1230,9 @@ namespace anticcfirewall
 				return;
 			}
 
-			System.Text.RegularExpressions.Regex allowIP=new System.Text.RegularExpressions.Regex(@"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$");
+			System.Text.RegularExpressions.Regex regIP=new System.Text.RegularExpressions.Regex(@"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$");
 			
-			if(!allowIP.IsMatch(textBox_IP黑名单_禁止IP.Text))
+			if(!regIP.IsMatch(textBox_IP黑名单_禁止IP.Text))
 			{
 				MessageBox.Show("IP格式不正确！","错误",MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
 				return;
@@ -1271,9 +1271,9 @@ namespace anticcfirewall
 
 			// Same anchored dotted-quad test as the blocked list. The whole text must be the
 			// address.
-			System.Text.RegularExpressions.Regex allowIP=new System.Text.RegularExpressions.Regex(@"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$");
+			System.Text.RegularExpressions.Regex regIP=new System.Text.RegularExpressions.Regex(@"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$");
 			
-			if(!allowIP.IsMatch(textBox_IP黑名单_允许IP.Text))
+			if(!regIP.IsMatch(textBox_IP黑名单_允许IP.Text))
 			{
 				MessageBox.Show("IP格式不正确！","错误",MessageBoxButtons.OK,MessageBoxIcon.Exclamation);
 				return;
